@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Punch_Atack : MonoBehaviour
+{
+    private Animator anim;
+    private bool atacar;
+    public float dmg;
+    public float time;
+
+    void Start()
+    {
+        anim = GetComponentInParent<Animator>();
+        atacar = anim.GetBool("Atack");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        AnimatorStateInfo animator = anim.GetCurrentAnimatorStateInfo(0);
+        atacar = animator.IsName("Atack_Idle")
+                 || animator.IsName("Atack_Walk")
+                 || animator.IsName("Atack_Jump");
+    }
+
+    private void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.CompareTag("Enemy") && atacar)
+        {
+            StartCoroutine(Wait(time, col));
+        }
+    }
+
+    IEnumerator Wait(float segundos, Collider2D col)
+    {
+        col.SendMessage("setVida", dmg);
+        yield return new WaitForSeconds(segundos);
+    }
+}
