@@ -6,7 +6,6 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
-using TMPro;
 
 public class GameOver : MonoBehaviour
 {
