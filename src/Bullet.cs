@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Bullet : MonoBehaviour
 {
-    public double dmg;
+    public float dmg;
     public float Speed = 4; //Velocidad
     public float TimeDeath = 2;
     public bool enemigo;

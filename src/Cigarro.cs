@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class Cigarro : MonoBehaviour
 {
-    public float num;
+    public int num;
     public void OnTriggerEnter2D(Collider2D collision)
     {
         if(collision.tag == "PlayerIxmelix" || collision.tag == "PlayerQuararel")

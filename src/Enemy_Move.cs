@@ -26,7 +26,7 @@ public class Enemy_Move : MonoBehaviour
 
     private bool atacar = false;
     public float attackRange = 0.5f;
-    public double dmg;
+    public float dmg;
     public Transform attackPoint;
     public LayerMask enemyLayers;
 

@@ -234,6 +234,6 @@ public class Lorvilor_Controller : MonoBehaviour
     }
 
     public void setRespawnLife(int num){
-        respawnLife -= num;
+        respawnLife += num;
     }
 }

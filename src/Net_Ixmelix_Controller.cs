@@ -278,4 +278,9 @@ public class Net_Ixmelix_Controller : NetworkBehaviour
             setVidaPlayer(maxVida);
         }
     }
+
+    public void setRespawnLife(int num)
+    {
+        respawnLife += num;
+    }
 }

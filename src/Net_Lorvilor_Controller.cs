@@ -291,4 +291,8 @@ public class Net_Lorvilor_Controller : NetworkBehaviour
         }
     }
 
+    public void setRespawnLife(int num)
+    {
+        respawnLife += num;
+    }
 }

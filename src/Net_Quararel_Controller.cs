@@ -257,4 +257,9 @@ public class Net_Quararel_Controller : NetworkBehaviour
             setVidaPlayer(maxVida);
         }
     }
+
+    public void setRespawnLife(int num)
+    {
+        respawnLife += num;
+    }
 }
