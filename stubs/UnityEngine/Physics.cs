@@ -74,10 +74,10 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider2D> colliders = Engine.Live<Collider2D>().Where(c => c.enabled).ToList();
-            List<Collider2D> solidStatic = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+            List<Collider2D> solid = colliders.Where(c => !c.isTrigger).ToList();
             foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>())
             {
-                Move(body, colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList(), solidStatic);
+                Move(body, solid.Where(c => c.attachedRigidbody == body).ToList(), solid);
             }
 
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
@@ -104,9 +104,13 @@ namespace UnityEngine
             contacts = now;
         }
 
-        // Gravity, then the move; a falling body that crosses the top of a static solid collider rests on it and rides it.
-        private static void Move(Rigidbody2D body, List<Collider2D> own, List<Collider2D> solidStatic)
+        // Gravity, then the move: a body does not walk into another body, and one that falls across the top of a static
+        // solid collider rests on it, rides it and slows down on it (friction 0.4).
+        private static void Move(Rigidbody2D body, List<Collider2D> own, List<Collider2D> solid)
         {
+            List<Collider2D> solidStatic = solid.Where(c => c.attachedRigidbody == null).ToList();
+            List<Collider2D> bodies = solid.Where(c => c.attachedRigidbody != null && c.attachedRigidbody != body).ToList();
+            bool Blocked() => own.Any(c => bodies.Any(o => Overlap(c.Box, o.Box)));
             Transform t = body.transform;
             if (body.ground != null && !t.IsChildOf(body.ground.transform))
             {
@@ -115,7 +119,14 @@ namespace UnityEngine
             body.ground = null;
             body.velocity += gravity * body.gravityScale * Time.fixedDeltaTime;
             Vector2 step = body.velocity * Time.fixedDeltaTime;
-            t.position += (Vector3)step;
+            bool wasBlocked = Blocked();
+            t.position += new Vector3(step.x, 0f, 0f);
+            if (!wasBlocked && Blocked())
+            {
+                t.position -= new Vector3(step.x, 0f, 0f);
+                body.velocity = new Vector2(0f, body.velocity.y);
+            }
+            t.position += new Vector3(0f, step.y, 0f);
             float lift = 0f;
             foreach (Collider2D c in own)
             {
@@ -133,10 +144,13 @@ namespace UnityEngine
             if (body.ground != null)
             {
                 t.position += new Vector3(0f, lift, 0f);
-                body.velocity = new Vector2(body.velocity.x, 0f);
+                body.velocity = new Vector2(Mathf.MoveTowards(body.velocity.x, 0f, 0.4f * -gravity.y * Time.fixedDeltaTime), 0f);
                 body.groundAt = body.ground.transform.position;
             }
         }
+
+        private static bool Overlap((float xMin, float yMin, float xMax, float yMax) a, (float xMin, float yMin, float xMax, float yMax) b) =>
+            a.xMin < b.xMax - 1e-4f && b.xMin < a.xMax - 1e-4f && a.yMin < b.yMax - 1e-4f && b.yMin < a.yMax - 1e-4f;
 
         private static bool Touch((float xMin, float yMin, float xMax, float yMax) a, (float xMin, float yMin, float xMax, float yMax) b) =>
             a.xMin <= b.xMax + 1e-4f && b.xMin <= a.xMax + 1e-4f && a.yMin <= b.yMax + 1e-4f && b.yMin <= a.yMax + 1e-4f;
