@@ -34,7 +34,7 @@ public static class Scenes
         {
             GameObject canvas = Obj("Pantalla", 0, 0);
             canvas.AddComponent<Canvas>();
-            Add<GameOver>(canvas, "text", Label(canvas, "Texto", "GAME OVER"), "tamMax", 40, "tamSuma", 5, "timeWait", 0.1f);
+            Add<GameOver>(canvas, "text", Set(Label(canvas, "Texto", "GAME OVER"), "fontSize", 20), "tamMax", 40, "tamSuma", 5, "timeWait", 0.1f);
             Add<DestroyObject>(Obj("DestroyObject", 0, 0));
             Add<Boton>(Obj("Boton", 0, 0), "nextLevel", "Menu");
         });
