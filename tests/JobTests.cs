@@ -239,7 +239,8 @@ public class JobTests
     public void J21_CheckPoints()
     {
         Level("Ixmelix", "hold D 70");
-        Assert.Equal(new Vector2(8, 1), Object.FindObjectOfType<GameMaster>().lastCheckPointPosIxmelix);
+        GameMaster gm = Object.FindObjectOfType<GameMaster>();
+        Assert.Equal((new Vector2(8, 1), new Vector2(0, 1)), (gm.lastCheckPointPosIxmelix, gm.lastCheckPointPosLorvilor));
         Send("Ixmelix", "setVidaPlayer", 100f);
         Then("wait 55");
         At("Ixmelix", 8, 1);
