@@ -75,10 +75,15 @@ public static class Game
         return Screen();
     }
 
+    // What a click or a select can reach: UI buttons' handlers and the gizmo line.
+    private static readonly Type[] Clickable = { typeof(Boton), typeof(Seleccion_Personaje), typeof(MainMenu), typeof(SelectCharacter), typeof(Stop_Load), typeof(DrawLine) };
+
     public static string Screen()
     {
         Print(null);
         StringBuilder s = new StringBuilder("== " + Engine.Scene + ", frame " + Engine.Frame + "\n");
+        s.Append("buttons: " + string.Join(", ", Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponents<MonoBehaviour>()
+            .Any(c => c is Mirror.NetworkManager || Clickable.Contains(c.GetType()))).Select(o => o.name).Distinct()) + "\n");
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy))
         {
             string kind = o.tag.StartsWith("Player") ? "player" : o.tag == "Enemy" ? "enemy" : o.GetComponent<Bullet>() != null ? "bullet" : o.tag == "MainCamera" ? "camera" : null;

@@ -198,6 +198,7 @@ public class JobTests
         Assert.Equal(-1f, Obj("Rosa").transform.localScale.x);
         Assert.True(Obj("BalaEnemiga(Clone)").transform.position.x < Pos("Rosa").x);
         Assert.DoesNotContain("HealthBar: 100 of", Then("wait 40"));
+        Assert.Equal(0f, Get<Rigidbody2D>("Rosa").velocity.x);
     }
 
     [Fact]
