@@ -41,7 +41,7 @@ public static class Scenes
         Engine.Register("Prueba", () =>
         {
             Ground(20);
-            GameObject p = Character("Jugador", "PlayerLorvilor", null);
+            GameObject p = Character(Obj("Jugador", 0, 1), "PlayerLorvilor");
             Anim(p).AddState("Atack", 0.3f, "Atack", null, "Attack", "AnimationEvent");
             LaunchPoints(Add<PlayerController>(p, "speed", 300f, "jumpForce", 7f, "KnockBack", 5f, "vida", 100f, "time", 0.5f, "dmgLorvilor", 10f,
                 "attackRange", 0.8f, "attackPoint", Obj("AttackPoint", 0.8f, 0, p.transform).transform, "enemyLayers", (LayerMask)(1 << EnemyLayer),
@@ -86,22 +86,16 @@ public static class Scenes
         GameMaster master = Add<GameMaster>(gm, "lastCheckPointPosLorvilor", new Vector2(0, 1), "lastCheckPointPosIxmelix", new Vector2(0, 1),
             "lastCheckPointPosQuararel", new Vector2(0, 1), "texto", Label(hud, "Texto", ""));
 
-        GameObject lor = Character("Lorvilor", "PlayerLorvilor", gm.transform);
-        Animator a = Anim(lor);
-        a.AddState("Atack", 0.3f, "Atack", null, "Attack");
-        a.AddState("Load", 0.3f, "Load", null, "ThrowEvent");
-        a.AddState("Area", 0.5f);
+        GameObject lor = LorvilorParts(Character(Obj("Lorvilor", 0, 1, gm.transform), "PlayerLorvilor"));
         Add<Check_Ground_A>(GroundCheck(lor));
-        Add<Lorvilor_Throw>(lor, "waitBeforeThrow", 1f);
-        lor.AddComponent<Lorvilor_Position>();
         GameObject lorCanvas = PlayerCanvas("CanvasLorvilor", gm, out Healt_Bar lorBar, out Text lorLives);
         Add<Image>(Obj("Butanito", 0, 0, lorCanvas.transform, "Butanito"));
         LaunchPoints(Stats(Add<Lorvilor_Controller>(lor, "time_death", 1f, "dmgLorvilor", 10f, "attackRange", 0.8f,
             "attackPoint", Obj("AttackPoint", 0.8f, 0, lor.transform).transform, "enemyLayers", (LayerMask)(1 << EnemyLayer),
             "Bullet", BulletPrefab("Butano", false, true, 15f, 4f, false)), lorBar, lorLives), 0, -90);
 
-        GameObject ix = Character("Ixmelix", "PlayerIxmelix", gm.transform);
-        a = Anim(ix);
+        GameObject ix = Character(Obj("Ixmelix", 0, 1, gm.transform), "PlayerIxmelix");
+        Animator a = Anim(ix);
         a.AddState("Atack", 0.2f, "Atack", null, "AnimationEvent");
         a.AddState("Ammo", 0.3f, "Ammo");
         Add<Check_Ground_D>(GroundCheck(ix));
@@ -110,7 +104,7 @@ public static class Scenes
         LaunchPoints(Stats(Add<Ixmelix_Controller>(ix, "time_death", 1f, "municion", 5, "contador", Label(ixCanvas, "Contador", ""),
             "Bullet", BulletPrefab("Flecha", false, false, 10f, 1f, false)), ixBar, ixLives), 180, 0);
 
-        GameObject qu = Character("Quararel", "PlayerQuararel", gm.transform);
+        GameObject qu = Character(Obj("Quararel", 0, 1, gm.transform), "PlayerQuararel");
         Anim(qu).AddState("Atack_Idle", 0.2f, "Atack");
         Add<CheckGround>(GroundCheck(qu));
         qu.AddComponent<Quararel_Position>();
@@ -189,14 +183,8 @@ public static class Scenes
 
     private static GameObject NetLorvilor()
     {
-        GameObject p = NetCharacter("Net_Lorvilor", "PlayerLorvilor");
-        Animator a = p.GetComponent<Animator>();
-        a.AddState("Atack", 0.3f, "Atack", null, "Attack");
-        a.AddState("Load", 0.3f, "Load", null, "ThrowEvent");
-        a.AddState("Area", 0.5f);
+        GameObject p = LorvilorParts(NetCharacter("Net_Lorvilor", "PlayerLorvilor"));
         Add<Net_Check_Ground_A>(GroundCheck(p));
-        Add<Lorvilor_Throw>(p, "waitBeforeThrow", 1f);
-        p.AddComponent<Lorvilor_Position>();
         LaunchPoints(Add<Net_Lorvilor_Controller>(p, "speed", 300f, "jumpForce", 7f, "KnockBack", 5f, "maxVida", 100f, "time_death", 1f, "respawnLife", 3,
             "gameOverLevel", "GameOver", "dmgLorvilor", 10f, "attackRange", 0.8f, "attackPoint", Obj("AttackPoint", 0.8f, 0, p.transform).transform,
             "enemyLayers", (LayerMask)(1 << EnemyLayer), "Bullet", BulletPrefab("Butano", false, true, 15f, 4f, true)), 0, -90);
@@ -226,22 +214,30 @@ public static class Scenes
 
     private static GameObject NetCharacter(string name, string tag)
     {
-        GameObject p = Engine.Prefab(name);
-        p.tag = tag;
-        p.layer = PlayerLayer;
+        GameObject p = Character(Engine.Prefab(name), tag);
         p.AddComponent<NetworkIdentity>();
-        Box(p, 1, 1).AddComponent<Rigidbody2D>();
-        p.AddComponent<SpriteRenderer>();
         Anim(p);
         return p;
     }
 
-    private static GameObject Character(string name, string tag, Transform parent)
+    private static GameObject Character(GameObject p, string tag)
     {
-        GameObject p = Obj(name, 0, 1, parent, tag);
+        p.tag = tag;
         p.layer = PlayerLayer;
         Box(p, 1, 1).AddComponent<Rigidbody2D>();
         p.AddComponent<SpriteRenderer>();
+        return p;
+    }
+
+    // What Lorvilor and Net_Lorvilor share: the animation states, the throw and the checkpoint position.
+    private static GameObject LorvilorParts(GameObject p)
+    {
+        Animator a = p.GetComponent<Animator>() ?? Anim(p);
+        a.AddState("Atack", 0.3f, "Atack", null, "Attack");
+        a.AddState("Load", 0.3f, "Load", null, "ThrowEvent");
+        a.AddState("Area", 0.5f);
+        Add<Lorvilor_Throw>(p, "waitBeforeThrow", 1f);
+        p.AddComponent<Lorvilor_Position>();
         return p;
     }
 
