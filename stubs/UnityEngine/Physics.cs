@@ -75,9 +75,10 @@ namespace UnityEngine
         {
             List<Collider2D> colliders = Engine.Live<Collider2D>().Where(c => c.enabled).ToList();
             List<Collider2D> solid = colliders.Where(c => !c.isTrigger).ToList();
+            List<Collider2D> solidStatic = solid.Where(c => c.attachedRigidbody == null).ToList();
             foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>())
             {
-                Move(body, solid.Where(c => c.attachedRigidbody == body).ToList(), solid);
+                Move(body, solid.Where(c => c.attachedRigidbody == body).ToList(), solid.Except(solidStatic).ToList(), solidStatic);
             }
 
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
@@ -106,10 +107,9 @@ namespace UnityEngine
 
         // Gravity, then the move: a body does not walk into another body, and one that falls across the top of a static
         // solid collider rests on it, rides it and slows down on it (friction 0.4).
-        private static void Move(Rigidbody2D body, List<Collider2D> own, List<Collider2D> solid)
+        private static void Move(Rigidbody2D body, List<Collider2D> own, List<Collider2D> solidDynamic, List<Collider2D> solidStatic)
         {
-            List<Collider2D> solidStatic = solid.Where(c => c.attachedRigidbody == null).ToList();
-            List<Collider2D> bodies = solid.Where(c => c.attachedRigidbody != null && c.attachedRigidbody != body).ToList();
+            List<Collider2D> bodies = solidDynamic.Except(own).ToList();
             bool Blocked() => own.Any(c => bodies.Any(o => Overlap(c.Box, o.Box)));
             Transform t = body.transform;
             if (body.ground != null && !t.IsChildOf(body.ground.transform))
