@@ -196,6 +196,7 @@ public static class Scenes
         GameObject p = NetCharacter("Net_Ixmelix", "PlayerIxmelix");
         p.GetComponent<Animator>().AddState("Atack", 0.2f, "Atack", null, "AnimationEvent");
         p.AddComponent<Ixmelix_Position>();
+        Add<Net_Check_Ground_D>(GroundCheck(p));
         LaunchPoints(Add<Net_Ixmelix_Controller>(p, "speed", 300f, "jumpForce", 7f, "KnockBack", 5f, "maxVida", 100f, "time_death", 1f, "respawnLife", 3,
             "gameOverLevel", "GameOver", "municion", 5, "Bullet", BulletPrefab("Flecha", false, false, 10f, 1f, true)), 180, 0);
         return p;
@@ -206,6 +207,7 @@ public static class Scenes
         GameObject p = NetCharacter("Net_Quararel", "PlayerQuararel");
         p.GetComponent<Animator>().AddState("Atack_Idle", 0.2f, "Atack");
         p.AddComponent<Quararel_Position>();
+        Add<Net_CheckGround>(GroundCheck(p));
         Add<Punch_Atack>(Box(Obj("Punch", 0.8f, 0, p.transform), 0.6f, 0.6f, true), "dmg", 1f, "time", 0.1f);
         Add<Net_Quararel_Controller>(p, "speed", 300f, "jumpForce", 7f, "KnockBack", 5f, "maxVida", 100f, "time_Death", 1f, "respawnLife", 3,
             "gameOverLevel", "GameOver", "time_munition", 2f);

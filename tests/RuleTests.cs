@@ -181,4 +181,16 @@ public class RuleTests
         Then("press K", "wait 5", second, "wait 60");
         Assert.Equal(survives, Obj("Enemigo") != null);
     }
+
+    [Theory]
+    [InlineData("Ixmelix")]
+    [InlineData("Quararel")]
+    public void NetworkedIxmelixAndQuararelJumpAndShootOnlyFromTheGround(string who)
+    {
+        Run("Lobby", "click NetworkManager HostLobby", "click SelectCharacter(Clone) " + who + "Spawn", "wait 20", "press W", "wait 10", "press W", "press K", "wait 10");
+        Assert.True(Pos("Net_" + who + "(Clone)").y < 3);
+        Assert.Null(Obj("Flecha(Clone)"));
+        Then("wait 60", "press W", "wait 10");
+        Assert.True(Pos("Net_" + who + "(Clone)").y > 1.5f);
+    }
 }
