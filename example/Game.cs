@@ -89,7 +89,9 @@ public static class Game
             string kind = o.tag.StartsWith("Player") ? "player" : o.tag == "Enemy" ? "enemy" : o.GetComponent<Bullet>() != null ? "bullet" : o.tag == "MainCamera" ? "camera" : null;
             if (kind != null)
             {
-                s.Append(kind + " " + o.name + " at " + (Vector2)o.transform.position + "\n");
+                SpriteRenderer sprite = o.GetComponent<SpriteRenderer>();
+                string tint = sprite != null && !sprite.color.Equals(Color.white) ? " (color " + sprite.color + ")" : "";
+                s.Append(kind + " " + o.name + " at " + (Vector2)o.transform.position + tint + "\n");
             }
             Canvas canvas = o.GetComponentInParent<Canvas>();
             if (canvas == null || !canvas.enabled)
@@ -102,7 +104,12 @@ public static class Game
             }
             if (o.GetComponent<Slider>() is Slider slider)
             {
-                s.Append("bar " + o.name + ": " + slider.value.ToString("0.#") + " of " + slider.maxValue.ToString("0.#") + "\n");
+                s.Append("bar " + o.name + ": " + slider.value.ToString("0.#") + " of " + slider.maxValue.ToString("0.#") + " (fill " + o.GetComponentInChildren<Image>()?.color + ")\n");
+            }
+            // A bar's fill is shown on the bar's line.
+            if (o.GetComponent<Image>() is Image image && image.enabled && o.transform.parent?.GetComponent<Slider>() == null)
+            {
+                s.Append("image " + o.name + "\n");
             }
         }
         return s.ToString().TrimEnd();

@@ -38,16 +38,10 @@ public static class Scenes
             Add<DestroyObject>(Obj("DestroyObject", 0, 0));
             Add<Boton>(Obj("Boton", 0, 0), "nextLevel", "Menu");
         });
-        Engine.Register("Prueba", () =>
-        {
-            Ground(20);
-            GameObject p = Character(Obj("Jugador", 0, 1), "PlayerLorvilor");
-            Anim(p).AddState("Atack", 0.3f, "Atack", null, "Attack", "AnimationEvent");
-            LaunchPoints(Add<PlayerController>(p, "speed", 300f, "jumpForce", 7f, "KnockBack", 5f, "vida", 100f, "time", 0.5f, "dmgLorvilor", 10f,
-                "attackRange", 0.8f, "attackPoint", Obj("AttackPoint", 0.8f, 0, p.transform).transform, "enemyLayers", (LayerMask)(1 << EnemyLayer),
-                "Bullet", BulletPrefab("Flecha", false, false, 10f, 1f, false)), 180, 0);
-            Walker(8, p.transform);
-        });
+        // The generic PlayerController with each attack mode: Prueba (personajeIndex 0), Prueba1 and Prueba2.
+        Engine.Register("Prueba", () => Prueba(0));
+        Engine.Register("Prueba1", () => Prueba(1));
+        Engine.Register("Prueba2", () => Prueba(2));
         Engine.Register("Lobby", () =>
         {
             NetLookups();
@@ -142,6 +136,17 @@ public static class Scenes
         Add<Stop_Load>(Obj("Stop_Load", 0, 0), "waitBeforeTime", 1f);
     }
 
+    private static void Prueba(int index)
+    {
+        Ground(20);
+        GameObject p = Character(Obj("Jugador", 0, 1), "PlayerLorvilor");
+        Anim(p).AddState("Atack", 0.3f, "Atack", null, "Attack", "AnimationEvent");
+        LaunchPoints(Add<PlayerController>(p, "speed", 300f, "jumpForce", 7f, "KnockBack", 5f, "vida", 100f, "time", 0.5f, "dmgLorvilor", 10f,
+            "attackRange", 0.8f, "attackPoint", Obj("AttackPoint", 0.8f, 0, p.transform).transform, "enemyLayers", (LayerMask)(1 << EnemyLayer),
+            "Bullet", BulletPrefab("Flecha", false, false, 10f, 1f, false), "personajeIndex", index), 180, 0);
+        Walker(8, p.transform);
+    }
+
     // An Enemy_Move enemy with its Enemy_Forward child, patrolling between two Turn triggers.
     private static void Walker(float x, Transform target)
     {
@@ -158,6 +163,7 @@ public static class Scenes
     private static void NetLookups()
     {
         Ground(20);
+        Box(Obj("MuerteCaida", 0, -10, null, "MuerteCaida"), 200, 2, true);
         Add<Seleccion_Personaje>(Obj("Seleccion_Personaje", 0, 0));
         Add<GameMaster>(Obj("GameMaster", 0, 0, null, "GM"), "lastCheckPointPosLorvilor", new Vector2(3, 1),
             "lastCheckPointPosIxmelix", new Vector2(3, 1), "lastCheckPointPosQuararel", new Vector2(3, 1));

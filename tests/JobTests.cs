@@ -1,7 +1,6 @@
 // One test a job of ../shared/jobs.md, played through the example's scenes.
 using Mirror;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static Play;
 
@@ -64,11 +63,10 @@ public class JobTests
     [Fact]
     public void J06_LorvilorThrow()
     {
-        Level("Lorvilor", "hold L 55");
-        Assert.True(Logged("Listo") && Get<Image>("Butanito").enabled);
-        Then("wait 1", "press L", "wait 10");
+        Assert.Contains("image Butanito", Level("Lorvilor", "hold L 55"));
+        Assert.True(Logged("Listo"));
+        Assert.DoesNotContain("image Butanito", Then("wait 1", "press L", "wait 10"));
         Assert.True(Obj("Butano(Clone)").transform.position.x > Pos("Lorvilor").x);
-        Assert.False(Get<Image>("Butanito").enabled);
     }
 
     [Fact]
@@ -113,11 +111,9 @@ public class JobTests
     {
         Level("Quararel", "wait 20");
         Send("Quararel", "EnemyKnockBack", 5f);
-        Then("hold D 10");
+        Assert.Contains("(color RGBA(1.000, 0.000, 0.000, 1.000))", Then("hold D 10"));
         Assert.True(Pos("Quararel").x < 0 && Pos("Quararel").y > 0.5f);
-        Assert.Equal(Color.red, Get<SpriteRenderer>("Quararel").color);
-        Then("wait 20");
-        Assert.Equal(Color.white, Get<SpriteRenderer>("Quararel").color);
+        Assert.DoesNotContain("(color", Then("wait 20"));
         float x = Pos("Quararel").x;
         Then("hold D 10");
         Assert.True(Pos("Quararel").x > x + 1);
@@ -275,11 +271,9 @@ public class JobTests
     {
         Level("Lorvilor", "wait 1");
         Send("Lorvilor", "setVidaPlayer", 25f);
-        Assert.Contains("bar HealthBar: 75 of 100", Then("wait 1"));
-        Assert.Equal("RGBA(0.250, 0.750, 0.000, 1.000)", Get<Image>("Fill").color.ToString());
+        Assert.Contains("bar HealthBar: 75 of 100 (fill RGBA(0.250, 0.750, 0.000, 1.000))", Then("wait 1"));
         Run("Lobby", "click NetworkManager HostLobby", "click SelectCharacter(Clone) QuararelSpawn", "hold K 10");
-        Assert.Contains("bar Dmg: 1 of 2", Game.Screen());
-        Assert.Equal("RGBA(0.500, 0.500, 0.000, 1.000)", Obj("Dmg").transform.GetChild(0).GetComponent<Image>().color.ToString());
+        Assert.Contains("bar Dmg: 1 of 2 (fill RGBA(0.500, 0.500, 0.000, 1.000))", Game.Screen());
     }
 
     [Fact]
@@ -334,9 +328,12 @@ public class JobTests
         Put("Enemigo", 30, 0.5f);
         Then("hold L 55", "wait 1", "press L", "wait 9");
         Assert.NotEqual(0u, Get<NetworkIdentity>("Butano(Clone)").netId);
-        Send("Net_Lorvilor(Clone)", "setVidaPlayer", 100f);
-        Assert.Contains("text Vidas: \"3\"", Then("wait 55"));
+        Assert.Contains("text Vidas: \"3\"", Then("hold D 150", "wait 100"));
         Assert.True(Logged("Daño recibido:100"));
+        At("Net_Lorvilor(Clone)", 3, 0.5f);
+        Get<Net_Lorvilor_Controller>("Net_Lorvilor(Clone)").respawnLife = 0;
+        Then("hold D 150", "wait 100");
+        Assert.Equal("GameOver", Engine.Scene);
     }
 
     [Fact]

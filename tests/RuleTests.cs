@@ -169,16 +169,17 @@ public class RuleTests
     }
 
     [Theory]
-    [InlineData(0, "press K", true)]
-    [InlineData(1, "press K", false)]
-    [InlineData(2, "hold K 20", false)]
-    public void PlayerControllerAttacksByPersonajeIndex(int index, string second, bool survives)
+    [InlineData("Prueba", "press K,wait 5,press K", true)]
+    [InlineData("Prueba1", "press K,wait 5,press K", false)]
+    [InlineData("Prueba1", "hold K 30", true)]
+    [InlineData("Prueba2", "hold K 30", false)]
+    public void PlayerControllerAttacksByPersonajeIndex(string scene, string keys, bool survives)
     {
-        Run("Prueba", "wait 20");
-        Get<PlayerController>("Jugador").personajeIndex = index;
+        Run(scene, "wait 20");
         Get<Enemy_Move>("Enemigo").enabled = false;
         Put("Enemigo", Pos("Jugador").x + 1.5f, 0.5f);
-        Then("press K", "wait 5", second, "wait 60");
+        Then(keys.Split(','));
+        Then("wait 60");
         Assert.Equal(survives, Obj("Enemigo") != null);
     }
 
