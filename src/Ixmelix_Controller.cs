@@ -48,6 +48,7 @@ public class Ixmelix_Controller : MonoBehaviour
     public int respawnLife;
     public Text text;
     public string gameOverLevel;
+    private bool muriendo;
 
     void Start()
     {
@@ -109,8 +110,9 @@ public class Ixmelix_Controller : MonoBehaviour
             ammo_real = true;
         }
 
-        if (vida <= 0)
+        if (vida <= 0 && !muriendo)
         {
+            muriendo = true;
             anim.SetTrigger("Death");
             StartCoroutine(muerte(time_death));
         }
@@ -212,6 +214,7 @@ public class Ixmelix_Controller : MonoBehaviour
             healtBar.SetLife(vida);
             respawnLife--;
         }
+        muriendo = false;
     }
 
     //Funcion para evitar el caerse del mapa y seguir vivo

@@ -49,6 +49,7 @@ public class Lorvilor_Controller : MonoBehaviour
     public int respawnLife;
     public Text text;
     public string gameOverLevel;
+    private bool muriendo;
 
     void Start()
     {
@@ -97,14 +98,16 @@ public class Lorvilor_Controller : MonoBehaviour
             butano.AuraStop();
         }
 
-        if (vida <= 0)
+        if (vida <= 0 && !muriendo)
         {
+            muriendo = true;
             anim.SetTrigger("Death");
             StartCoroutine(muerte(time_death));
         }
 
         text.text = respawnLife.ToString();
-        if(respawnLife <= 0){
+        if(respawnLife < 0 && !muriendo){
+            muriendo = true;
             anim.SetTrigger("Death");
             StartCoroutine(muerte(time_death));
         }
@@ -224,6 +227,7 @@ public class Lorvilor_Controller : MonoBehaviour
             healtBar.SetLife(vida);
             respawnLife--;
         }
+        muriendo = false;
     }
 
     public void OnTriggerEnter2D(Collider2D collision){

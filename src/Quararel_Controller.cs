@@ -64,6 +64,7 @@ public class Quararel_Controller : MonoBehaviour
     public Text text;
 
     public string gameOverLevel;
+    private bool muriendo;
     void Start()
     {
         rb2d = GetComponent<Rigidbody2D>();
@@ -124,10 +125,10 @@ public class Quararel_Controller : MonoBehaviour
         }
 
         //muerte
-        if(vida <= 0)
+        if(vida <= 0 && !muriendo)
         {
-            // Runs on every frame while vida is at or below zero, so a muerte coroutine starts on
-            // each such frame until a respawn raises vida.
+            // muriendo keeps to one muerte coroutine until it has ended.
+            muriendo = true;
             anim.SetTrigger("Death");
             StartCoroutine(muerte(time_Death));
         } 
@@ -227,7 +228,7 @@ public class Quararel_Controller : MonoBehaviour
             healtBar.SetLife(vida);
             respawnLife -= 1 ;
         }
-        
+        muriendo = false;
     }
     
     public void OnTriggerEnter2D(Collider2D collision)

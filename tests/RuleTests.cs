@@ -47,17 +47,22 @@ public class RuleTests
         Assert.Equal(2f, q.time_munition);
     }
 
-    [Fact]
-    public void WithNoLivesLeftTheNextDeathEndsTheGame()
+    [Theory]
+    [InlineData("Lorvilor")]
+    [InlineData("Ixmelix")]
+    [InlineData("Quararel")]
+    public void TheLastLifeRespawnsAndTheNextDeathEndsTheGame(string who)
     {
-        Level("Ixmelix", "wait 1");
-        Get<Ixmelix_Controller>("Ixmelix").respawnLife = 0;
+        Level(who, "wait 1");
+        Send(who, "setRespawnLife", -2);
+        Send(who, "setVidaPlayer", 100f);
+        Assert.Contains("text Vidas: \"0\"", Then("wait 55"));
         Then("wait 60");
         Assert.Equal("Nivel1", Engine.Scene);
-        Send("Ixmelix", "setVidaPlayer", 100f);
+        Send(who, "setVidaPlayer", 100f);
         Then("wait 55");
         Assert.Equal("GameOver", Engine.Scene);
-        Assert.Equal(0, Count<Ixmelix_Controller>());
+        Assert.Null(Obj(who));
     }
 
     [Fact]
