@@ -125,7 +125,7 @@ public static class Scenes
             "CheckPointPosIxmelix", new Vector2(3, 1), "CheckPointPosQuararel", new Vector2(4, 1));
         Add<LLave>(Box(Obj("LLave", 10, 0.5f), 0.5f, 0.5f, true), "puerta", door);
         Add<LLave>(Box(Obj("LLave", 12, 0.5f), 0.5f, 0.5f, true), "puerta", door);
-        Walker(25, lor.transform);
+        Walker(25);
         GameObject pink = Enemigo("Rosa", 40, 20);
         pink.GetComponent<Animator>().AddState("Atack", 0.5f, null, "Atack", "AttackEvent");
         LaunchPoints(Add<Enemy_Pink>(pink, "speed", 100f, "agroRange", 7f, "player", lor, "Bullet", BulletPrefab("BalaEnemiga", true, false, 10f, 4f, false)), 180, 0);
@@ -144,16 +144,16 @@ public static class Scenes
         LaunchPoints(Add<PlayerController>(p, "speed", 300f, "jumpForce", 7f, "KnockBack", 5f, "vida", 100f, "time", 0.5f, "dmgLorvilor", 10f,
             "attackRange", 0.8f, "attackPoint", Obj("AttackPoint", 0.8f, 0, p.transform).transform, "enemyLayers", (LayerMask)(1 << EnemyLayer),
             "Bullet", BulletPrefab("Flecha", false, false, 10f, 1f, false), "personajeIndex", index), 180, 0);
-        Walker(8, p.transform);
+        Walker(8);
     }
 
     // An Enemy_Move enemy with its Enemy_Forward child, patrolling between two Turn triggers.
-    private static void Walker(float x, Transform target)
+    private static void Walker(float x)
     {
         GameObject e = Enemigo("Enemigo", x, 30);
         e.GetComponent<Animator>().AddState("Atack", 0.5f, null, "Atack", "Attack");
         Add<Enemy_Move>(e, "speed", 100f, "speed_forward", 2f, "time_wait", 1f, "agroRange", 6f, "agroAttack", 1.5f, "attackRange", 0.8f,
-            "dmg", 10f, "attackPoint", Obj("AttackPoint", 0.8f, 0, e.transform).transform, "enemyLayers", (LayerMask)(1 << PlayerLayer), "player", target);
+            "dmg", 10f, "attackPoint", Obj("AttackPoint", 0.8f, 0, e.transform).transform, "enemyLayers", (LayerMask)(1 << PlayerLayer));
         Add<Enemy_Forward>(Obj("Enemy_Forward", 0, 0, e.transform));
         Turn(x - 4);
         Turn(x + 4);

@@ -2,8 +2,8 @@
  * Runs a ground enemy that patrols between "Turn" triggers, chases the player inside agroRange and
  * attacks inside agroAttack. Update picks the mode from the distance to player each frame.
  * FixedUpdate applies patrol velocity only while control is true, so chasing or attacking switches
- * patrol off and leaving agroRange switches it back on. player is hidden in the Inspector but read
- * every Update, so it has to be set before the first frame.
+ * patrol off and leaving agroRange switches it back on. player is hidden in the Inspector and set by
+ * Enemy_Forward once a player comes within range; until then the enemy patrols.
  */
 using System.Collections;
 using UnityEngine;
@@ -56,6 +56,10 @@ public class Enemy_Move : MonoBehaviour
         anim.SetFloat("Speed", Mathf.Abs(rb2d.velocity.x));
         anim.SetBool("Atack", atacar);
 
+        if (player == null)
+        {
+            return;
+        }
         float distance = Vector2.Distance(transform.position, player.position);
 
         // A distance exactly equal to agroRange or agroAttack matches no branch, so the previous
@@ -130,6 +134,7 @@ public class Enemy_Move : MonoBehaviour
     {
         control = false;
         speed_forward = 0;
+        rb2d.velocity = new Vector2(0, rb2d.velocity.y);
         atacar = true;
         yield return new WaitForSeconds(segundos);
         atacar = false;

@@ -8,6 +8,7 @@ public class Punch_Atack : MonoBehaviour
     private bool atacar;
     public float dmg;
     public float time;
+    private HashSet<Collider2D> golpeados = new HashSet<Collider2D>();
 
     void Start()
     {
@@ -26,7 +27,7 @@ public class Punch_Atack : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D col)
     {
-        if (col.CompareTag("Enemy") && atacar)
+        if (col.CompareTag("Enemy") && atacar && !golpeados.Contains(col))
         {
             StartCoroutine(Wait(time, col));
         }
@@ -34,7 +35,9 @@ public class Punch_Atack : MonoBehaviour
 
     IEnumerator Wait(float segundos, Collider2D col)
     {
+        golpeados.Add(col);
         col.SendMessage("setVida", dmg);
         yield return new WaitForSeconds(segundos);
+        golpeados.Remove(col);
     }
 }

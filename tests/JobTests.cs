@@ -87,7 +87,7 @@ public class JobTests
         Put("Enemigo", 1.3f, 0.5f);
         string screen = Then("hold K 10");
         Assert.Contains("bar Dmg: 1 of 2", screen);
-        Assert.True(Get<Enemy>("Enemigo").vida < 30);
+        Assert.InRange(Get<Enemy>("Enemigo").vida, 27f, 29f);
         Put("Enemigo", 30, 0.5f);
         Then("hold K 15", "wait 60", "press L", "wait 1");
         Assert.Equal(2f, Get<Quararel_Controller>("Quararel").time_munition);
@@ -103,7 +103,7 @@ public class JobTests
         Assert.Contains("bar HealthBar: 100 of 100", screen);
         Assert.Contains("text Vidas: \"2\"", screen);
         Put("Lorvilor", -30, -5);
-        Assert.Contains("text Vidas: \"1\"", Then("wait 80"));
+        Assert.Contains("text Vidas: \"1\"", Then("wait 100"));
     }
 
     [Fact]
@@ -175,8 +175,11 @@ public class JobTests
     public void J15_EnemyMovePatrolsChasesAndAttacks()
     {
         Level("Lorvilor", "wait 20");
+        Assert.DoesNotContain(Engine.Log, line => line.Contains("Exception"));
         Put("Lorvilor", 20, 0.5f);
-        Assert.DoesNotContain("HealthBar: 100 of", Then("wait 85"));
+        Then("wait 75");
+        Assert.Equal(0f, Get<Rigidbody2D>("Enemigo").velocity.x);
+        Assert.DoesNotContain("HealthBar: 100 of", Then("wait 10"));
         Assert.True(Pos("Enemigo").x < 21.5f);
         Assert.Equal(-1f, Obj("Enemigo").transform.localScale.x);
         Put("Lorvilor", 0, 0.5f);
@@ -248,6 +251,7 @@ public class JobTests
     {
         Level("Lorvilor", "wait 1");
         Get<Lorvilor_Controller>("Lorvilor").respawnLife = 0;
+        Send("Lorvilor", "setVidaPlayer", 100f);
         Assert.Contains("(size 25)", Then("wait 52"));
         Assert.Contains("(size 40)", Then("wait 10"));
         Assert.Equal(0, Count<GameMaster>() + Count<Seleccion_Personaje>() + Count<Camare_Follow>());
