@@ -21,6 +21,11 @@ public class Control_Puerta_LLaves : MonoBehaviour
     public Vector2 CheckPointPosQuararel;
 
     private GameMaster gm;
+    /// <summary>
+    /// Space is read in Update and handed to the next physics step, in which OnTriggerStay2D runs.
+    /// </summary>
+    private bool espacio;
+    private bool espacioPulsado;
     private void Start()
     {
         gm = GameObject.FindGameObjectWithTag("GM").GetComponent<GameMaster>();
@@ -29,13 +34,22 @@ public class Control_Puerta_LLaves : MonoBehaviour
     {
         // Keys still needed: numLlaves 3 with llave 1 gives 2.
         resultado = numLlaves - llave;
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            espacio = true;
+        }
+    }
+    private void FixedUpdate()
+    {
+        espacioPulsado = espacio;
+        espacio = false;
     }
     void OnTriggerStay2D(Collider2D collision)
     {
         GameObject player = collision.gameObject;
         if (player.tag == "PlayerQuararel" || player.tag == "PlayerIxmelix" || player.tag == "PlayerLorvilor")
         {
-            if (Input.GetKeyDown(KeyCode.Space))
+            if (espacioPulsado)
             {
                 // The door opens only when llave equals numLlaves.
                 if(llave == numLlaves)
