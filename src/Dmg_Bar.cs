@@ -16,7 +16,7 @@ public class Dmg_Bar : MonoBehaviour
         slider.maxValue = health;
         slider.value = health;
 
-        gradient.Evaluate(1f);
+        fill.color = gradient.Evaluate(1f);
     }
 
     public void SetDmg(float health)

@@ -108,6 +108,7 @@ public class Enemy_Pink : MonoBehaviour
     }
     private void chase()
     {
+        rb2d.velocity = new Vector2(0, rb2d.velocity.y);
         if (transform.position.x < player.position.x)
         {
             speed = 0;

@@ -15,7 +15,7 @@ public class Healt_Bar : MonoBehaviour
         slider.maxValue = health;
         slider.value = health;
         
-        gradient.Evaluate(1f);
+        fill.color = gradient.Evaluate(1f);
     }
 
     public void SetLife(float health)

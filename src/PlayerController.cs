@@ -157,7 +157,7 @@ public class PlayerController : MonoBehaviour
     public void EnemyKnockBack(float enemyPosX)
 {
     // Se mueve hacia donde lo ha impactado
-    jump = true;
+    rb2d.AddForce(Vector2.up * jumpForce, ForceMode2D.Impulse);
     float side = Mathf.Sign(enemyPosX - transform.position.x);
     rb2d.AddForce(Vector2.left * KnockBack * side, ForceMode2D.Impulse);
 

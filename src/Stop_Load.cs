@@ -11,6 +11,10 @@ public class Stop_Load : MonoBehaviour
 
     public void StartAura()
     {
+        if (manager != null)
+        {
+            StopCoroutine(manager);
+        }
         manager = StartCoroutine(Manager());
     }
 
