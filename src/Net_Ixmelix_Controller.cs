@@ -43,6 +43,7 @@ public class Net_Ixmelix_Controller : NetworkBehaviour
     public string gameOverLevel;
     private GameObject camara;
     private GameObject canvas;
+    private bool muriendo;
 
     void Start()
     {
@@ -64,10 +65,10 @@ public class Net_Ixmelix_Controller : NetworkBehaviour
             healtBar = canvas.GetComponentInChildren<Healt_Bar>();
             text = canvas.GetComponentInChildren<Text>();
             contador = GameObject.FindWithTag("Contador").GetComponent<Text>();
+            healtBar.SetMaxHealth(maxVida);
         }
 
         vida = maxVida;
-        healtBar.SetMaxHealth(maxVida);
     }
 
     void Update()
@@ -119,8 +120,9 @@ public class Net_Ixmelix_Controller : NetworkBehaviour
                 ammo_real = true;
             }
 
-            if (vida <= 0)
+            if (vida <= 0 && !muriendo)
             {
+                muriendo = true;
                 anim.SetTrigger("Death");
                 StartCoroutine(muerte(time_death));
             }
@@ -133,13 +135,13 @@ public class Net_Ixmelix_Controller : NetworkBehaviour
 
     void AnimationEvent()
     {
-        CmdAnimationEvent();
+        CmdAnimationEvent(derecha);
     }
 
     [Command]
-    void CmdAnimationEvent()
+    void CmdAnimationEvent(bool derechaCliente)
     {
-        if (derecha == true)
+        if (derechaCliente == true)
         {
             NetworkServer.Spawn(Instantiate(Bullet, LaunchPoint.transform.position, LaunchPoint.transform.rotation));
         }
@@ -212,7 +214,10 @@ public class Net_Ixmelix_Controller : NetworkBehaviour
         if (isServer)
         {
             vida -= dmg;
-            healtBar.SetLife(vida);
+            if (isLocalPlayer)
+            {
+                healtBar.SetLife(vida);
+            }
 
             RpcSetVidaPlayer(dmg);
         }
@@ -234,7 +239,10 @@ public class Net_Ixmelix_Controller : NetworkBehaviour
             {
                 vida = maxVida;
             }
-            healtBar.SetLife(vida);
+            if (isLocalPlayer)
+            {
+                healtBar.SetLife(vida);
+            }
 
             RpcSetLifePlayer(life);
         }
@@ -261,8 +269,16 @@ public class Net_Ixmelix_Controller : NetworkBehaviour
             respawn.Reaparecer();
             vida = maxVida;
             healtBar.SetLife(vida);
-            respawnLife = respawnLife - 1;
+            CmdReaparecer();
         }
+        muriendo = false;
+    }
+
+    [Command]
+    void CmdReaparecer()
+    {
+        vida = maxVida;
+        respawnLife = respawnLife - 1;
     }
 
     [Command]

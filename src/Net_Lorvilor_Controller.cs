@@ -52,6 +52,7 @@ public class Net_Lorvilor_Controller : NetworkBehaviour
     public string gameOverLevel;
     private GameObject camara;        
     private GameObject canvas;                                   
+    private bool muriendo;
 
 
     // Use this for initialization
@@ -72,10 +73,9 @@ public class Net_Lorvilor_Controller : NetworkBehaviour
             canvas.GetComponent<Canvas>().enabled = true;
             healtBar = canvas.GetComponentInChildren<Healt_Bar>();
             text = canvas.GetComponentInChildren<Text>();
-            
+            healtBar.SetMaxHealth(maxVida);                           
         }
         vida = maxVida;
-        healtBar.SetMaxHealth(maxVida);                           
 
     }
 
@@ -114,8 +114,9 @@ public class Net_Lorvilor_Controller : NetworkBehaviour
             {                
                 butano.AuraStop();
             }
-            if (vida <= 0)
+            if (vida <= 0 && !muriendo)
             {
+                muriendo = true;
                 anim.SetTrigger("Death");
                 StartCoroutine(muerte(time_death));
             }  
@@ -125,14 +126,14 @@ public class Net_Lorvilor_Controller : NetworkBehaviour
 
     void ThrowEvent()
     {
-        CmdThrowEvent();
+        CmdThrowEvent(derecha);
         butano.LoadStop();
     }
 
     [Command]
-    void CmdThrowEvent()
+    void CmdThrowEvent(bool derechaCliente)
     {
-        if (derecha)
+        if (derechaCliente)
             NetworkServer.Spawn(Instantiate(Bullet, LaunchPoint.transform.position, LaunchPoint.transform.rotation));
         else
             NetworkServer.Spawn(Instantiate(Bullet, LaunchPoint_2.transform.position, LaunchPoint_2.transform.rotation));
@@ -226,7 +227,10 @@ public class Net_Lorvilor_Controller : NetworkBehaviour
         if (isServer)
         {
             vida = vida - dmg;
-            healtBar.SetLife(vida);
+            if (isLocalPlayer)
+            {
+                healtBar.SetLife(vida);
+            }
             RpcSetVidaPlayer(dmg);
         }
     }
@@ -247,7 +251,10 @@ public class Net_Lorvilor_Controller : NetworkBehaviour
             {
                 vida = maxVida;
             }
-            healtBar.SetLife(vida);
+            if (isLocalPlayer)
+            {
+                healtBar.SetLife(vida);
+            }
             RpcSetLifePlayer(life);
         }
     }
@@ -273,8 +280,16 @@ public class Net_Lorvilor_Controller : NetworkBehaviour
             respawn.Reaparecer();                        
             vida = maxVida;
             healtBar.SetLife(vida);
-            respawnLife = respawnLife - 1;
+            CmdReaparecer();
         }
+        muriendo = false;
+    }
+
+    [Command]
+    void CmdReaparecer()
+    {
+        vida = maxVida;
+        respawnLife = respawnLife - 1;
     }
 
     [Command]

@@ -40,6 +40,7 @@ public class Net_Quararel_Controller : NetworkBehaviour
     public string gameOverLevel;
     private GameObject camara;
     private GameObject canvas;
+    private bool muriendo;
 
     void Start()
     {
@@ -62,10 +63,10 @@ public class Net_Quararel_Controller : NetworkBehaviour
             healtBar = canvas.GetComponentInChildren<Healt_Bar>();
             Dmg_Bar = canvas.GetComponentInChildren<Dmg_Bar>();
             text = canvas.GetComponentInChildren<Text>();
+            healtBar.SetMaxHealth(maxVida);
+            Dmg_Bar.SetMaxDmg(munition_save);
         }
         vida = maxVida;
-        healtBar.SetMaxHealth(maxVida);
-        Dmg_Bar.SetMaxDmg(munition_save);
     }
 
     void Update()
@@ -116,8 +117,9 @@ public class Net_Quararel_Controller : NetworkBehaviour
                 ammo_real = true;
             }
 
-            if (vida <= 0)
+            if (vida <= 0 && !muriendo)
             {
+                muriendo = true;
                 anim.SetTrigger("Death");
                 StartCoroutine(muerte(time_Death));
             }
@@ -189,7 +191,10 @@ public class Net_Quararel_Controller : NetworkBehaviour
         if (isServer)
         {
             vida -= dmg;
-            healtBar.SetLife(vida);
+            if (isLocalPlayer)
+            {
+                healtBar.SetLife(vida);
+            }
 
             RpcSetVidaPlayer(dmg);
         }
@@ -212,7 +217,10 @@ public class Net_Quararel_Controller : NetworkBehaviour
             {
                 vida = maxVida;
             }
-            healtBar.SetLife(vida);
+            if (isLocalPlayer)
+            {
+                healtBar.SetLife(vida);
+            }
 
             RpcSetLifePlayer(life);
         }
@@ -239,9 +247,16 @@ public class Net_Quararel_Controller : NetworkBehaviour
             respawn.Reaparecer();
             vida = maxVida;
             healtBar.SetLife(vida);
-            respawnLife = respawnLife - 1;
+            CmdReaparecer();
         }
+        muriendo = false;
+    }
 
+    [Command]
+    void CmdReaparecer()
+    {
+        vida = maxVida;
+        respawnLife = respawnLife - 1;
     }
 
     [Command]

@@ -336,7 +336,7 @@ public class JobTests
         Assert.True(Logged("Daño recibido:100"));
         At("Net_Lorvilor(Clone)", 3, 0.5f);
         Get<Net_Lorvilor_Controller>("Net_Lorvilor(Clone)").respawnLife = 0;
-        Then("hold D 150", "wait 100");
+        Then("hold D 150", "wait 150");
         Assert.Equal("GameOver", Engine.Scene);
     }
 

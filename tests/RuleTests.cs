@@ -51,14 +51,26 @@ public class RuleTests
     [InlineData("Lorvilor")]
     [InlineData("Ixmelix")]
     [InlineData("Quararel")]
+    [InlineData("Net_Lorvilor")]
+    [InlineData("Net_Ixmelix")]
+    [InlineData("Net_Quararel")]
     public void TheLastLifeRespawnsAndTheNextDeathEndsTheGame(string who)
     {
-        Level(who, "wait 1");
+        if (who.StartsWith("Net_"))
+        {
+            Run("Lobby", "click NetworkManager HostLobby", "click SelectCharacter(Clone) " + who.Substring(4) + "Spawn");
+            who += "(Clone)";
+        }
+        else
+        {
+            Level(who, "wait 1");
+        }
+        string scene = Engine.Scene;
         Send(who, "setRespawnLife", -2);
         Send(who, "setVidaPlayer", 100f);
         Assert.Contains("text Vidas: \"0\"", Then("wait 55"));
         Then("wait 60");
-        Assert.Equal("Nivel1", Engine.Scene);
+        Assert.Equal(scene, Engine.Scene);
         Send(who, "setVidaPlayer", 100f);
         Then("wait 55");
         Assert.Equal("GameOver", Engine.Scene);
