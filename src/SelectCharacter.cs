@@ -1,7 +1,7 @@
 /*
  * Acts as the placeholder player object: it opens the selection panel when it starts on a client,
- * and each spawn method instantiates one character prefab, makes it the connection's player, hides
- * the panel and destroys this placeholder.
+ * and each spawn method, a command run on the server, instantiates one character prefab, makes it
+ * the connection's player, hides the panel and destroys this placeholder.
  */
 using Mirror;
 using UnityEngine;
@@ -26,6 +26,7 @@ public class SelectCharacter:NetworkBehaviour
         panel.SetActive(true);
     }
 
+    [Command]
     public void LorvilorSpawn()
     {
         // This is the connection that SpawnPlayer added this placeholder for.
@@ -41,6 +42,7 @@ public class SelectCharacter:NetworkBehaviour
         
     }
 
+    [Command]
     public void IxmelixSpawn()
     {
         NetworkConnection conn=connectionToClient;
@@ -52,6 +54,7 @@ public class SelectCharacter:NetworkBehaviour
         Destroy(this.gameObject);
     }
 
+    [Command]
     public void QuararelSpawn()
     {
         NetworkConnection conn=connectionToClient;
