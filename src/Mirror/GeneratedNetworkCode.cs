@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using UnityEngine;
 
 namespace Mirror
@@ -8,7 +7,6 @@ namespace Mirror
     /// Generated serializers for NetworkMessage types and registration of
     /// Reader<T> and Writer<T> functions for basic types and all NetworkMessage types.
     /// </summary>
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public static class GeneratedNetworkCode
     {
         public static ErrorMessage ReadErrorMessage(NetworkReader reader)
