@@ -18,21 +18,14 @@ public class PlayerSpawn:NetworkBehaviour
     [ServerCallback]
     private void OnDestroy()
     {
-        // Unsubscribes only while a server runs, matching the subscription made in OnStartServer.
-        if(!NetworkServer.active){return;}
-
+        // [ServerCallback] runs this only while a server runs, matching the subscription made in
+        // OnStartServer.
         NetworkManagerLobby.OnServerReadied-=SpawnPlayer;
     }
 
     [Server]
     public void SpawnPlayer(NetworkConnection conn)
     {
-        if(!NetworkServer.active)
-        {
-            Debug.LogWarning("[Server] function 'System.Void PlayerSpawn::SpawnPlayer(Mirror.NetworkConnection)' called when server was not active");
-            return;
-        }
-
         GameObject gameObjectInstance=Instantiate(selectCharacter);
         // This instance becomes the connection's player until a character choice replaces it.
         NetworkServer.AddPlayerForConnection(conn,gameObjectInstance);
