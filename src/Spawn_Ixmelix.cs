@@ -5,10 +5,10 @@ using UnityEngine;
 
 public class Spawn_Ixmelix : MonoBehaviour
 {
-    private Ixmelix_Position dp;
+    private Ixmelix_Position respawn;
     private void Start()
     {
-        dp = FindObjectOfType<Ixmelix_Position>();
-        dp.Reaparecer();
+        respawn = FindObjectOfType<Ixmelix_Position>();
+        respawn.Reaparecer();
     }
 }

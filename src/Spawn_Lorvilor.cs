@@ -5,10 +5,10 @@ using UnityEngine;
 
 public class Spawn_Lorvilor : MonoBehaviour
 {
-    private Lorvilor_Position ap;
+    private Lorvilor_Position respawn;
     private void Start()
     {
-        ap = FindObjectOfType<Lorvilor_Position>();
-        ap.Reaparecer();
+        respawn = FindObjectOfType<Lorvilor_Position>();
+        respawn.Reaparecer();
     }
 }

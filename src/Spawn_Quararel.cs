@@ -6,10 +6,10 @@ using UnityEngine;
 
 public class Spawn_Quararel : MonoBehaviour
 {
-    private Quararel_Position jp;
+    private Quararel_Position respawn;
     private void Start()
     {
-        jp = FindObjectOfType<Quararel_Position>();
-        jp.Reaparecer();
+        respawn = FindObjectOfType<Quararel_Position>();
+        respawn.Reaparecer();
     }
 }
