@@ -55,14 +55,14 @@ public class PlayerController : MonoBehaviour
         }
 
         //saber el estado del personaje
-        AnimatorStateInfo animator = anim.GetCurrentAnimatorStateInfo(0);
-        bool derechoAC = animator.IsName("Atack");
+        AnimatorStateInfo currentBaseState = anim.GetCurrentAnimatorStateInfo(0);
+        bool isAtack = currentBaseState.IsName("Atack");
 
         //Lógica de ataque
         switch (personajeIndex)
         {
             case 0:
-                if (Input.GetKeyDown(KeyCode.K) && !derechoAC)
+                if (Input.GetKeyDown(KeyCode.K) && !isAtack)
                 {
                     anim.SetTrigger("Atack");
                 }

@@ -19,10 +19,10 @@ public class Punch_Atack : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        AnimatorStateInfo animator = anim.GetCurrentAnimatorStateInfo(0);
-        atacar = animator.IsName("Atack_Idle")
-                 || animator.IsName("Atack_Walk")
-                 || animator.IsName("Atack_Jump");
+        AnimatorStateInfo currentBaseState = anim.GetCurrentAnimatorStateInfo(0);
+        atacar = currentBaseState.IsName("Atack_Idle")
+                 || currentBaseState.IsName("Atack_Walk")
+                 || currentBaseState.IsName("Atack_Jump");
     }
 
     private void OnTriggerStay2D(Collider2D col)
