@@ -12,7 +12,7 @@ public class DestroyObject : MonoBehaviour
     private Camare_Follow cf;
     private void Start()
     {
-        sp = FindObjectOfType<Seleccion_Personaje>(); ;
+        sp = FindObjectOfType<Seleccion_Personaje>();
         gm = FindObjectOfType<GameMaster>();
         cf = FindObjectOfType<Camare_Follow>();
         Destroy(sp.gameObject);
